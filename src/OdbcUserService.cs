@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Data.Odbc;
+using System.Data.Odbc;
 using System.Web; 
 using System.Web.Services; 
 using System.Web.Services.Protocols;
