@@ -26,13 +26,19 @@ namespace testService
 
             OdbcDataReader DBReader;
             MyDBConnection.Open();
-            DBReader = DBCommand.ExecuteReader();
-            while (DBReader.Read()) 
+            try
             {
-                output = ((string)DBReader.GetValue(0));
+                DBReader = DBCommand.ExecuteReader();
+                while (DBReader.Read()) 
+                {
+                    output = ((string)DBReader.GetValue(0));
+                }
+                DBReader.Close();
             }
-            DBReader.Close();
-            MyDBConnection.Close();
+            finally
+            {
+                MyDBConnection.Close();
+            }
             return output;
         }
 
@@ -45,13 +51,19 @@ namespace testService
 
             OdbcDataReader DBReader;
             MyDBConnection.Open();
-            DBReader = DBCommand.ExecuteReader();
-            while (DBReader.Read()) 
+            try
             {
-                output = ((string)DBReader.GetValue(2));
+                DBReader = DBCommand.ExecuteReader();
+                while (DBReader.Read()) 
+                {
+                    output = ((string)DBReader.GetValue(2));
+                }
+                DBReader.Close();
             }
-            DBReader.Close();
-            MyDBConnection.Close();
+            finally
+            {
+                MyDBConnection.Close();
+            }
             return output;
         }
 
@@ -64,14 +76,20 @@ namespace testService
 
             OdbcDataReader DBReader;
             MyDBConnection.Open();
-            DBReader = DBCommand.ExecuteReader();
-            while (DBReader.Read()) 
+            try
             {
-                //get 3
-                output = Convert.ToString((DBReader.GetValue(3)));
+                DBReader = DBCommand.ExecuteReader();
+                while (DBReader.Read()) 
+                {
+                    //get 3
+                    output = Convert.ToString((DBReader.GetValue(3)));
+                }
+                DBReader.Close();
             }
-            DBReader.Close();
-            MyDBConnection.Close();
+            finally
+            {
+                MyDBConnection.Close();
+            }
             return output;
         }
 
@@ -84,14 +102,20 @@ namespace testService
 
             OdbcDataReader DBReader;
             MyDBConnection.Open();
-            DBReader = DBCommand.ExecuteReader();
-            while (DBReader.Read()) 
+            try
             {
-                //get 4
-                output = Convert.ToString((DBReader.GetValue(4)));
+                DBReader = DBCommand.ExecuteReader();
+                while (DBReader.Read()) 
+                {
+                    //get 4
+                    output = Convert.ToString((DBReader.GetValue(4)));
+                }
+                DBReader.Close();
             }
-            DBReader.Close();
-            MyDBConnection.Close();
+            finally
+            {
+                MyDBConnection.Close();
+            }
             return output;
 
         }
@@ -105,14 +129,20 @@ namespace testService
 
             OdbcDataReader DBReader;
             MyDBConnection.Open();
-            DBReader = DBCommand.ExecuteReader();
-            while (DBReader.Read()) 
+            try
             {
-                //get passed in index
-                output = Convert.ToString((DBReader.GetName(index)));
+                DBReader = DBCommand.ExecuteReader();
+                while (DBReader.Read()) 
+                {
+                    //get passed in index
+                    output = Convert.ToString((DBReader.GetName(index)));
+                }
+                DBReader.Close();
             }
-            DBReader.Close();
-            MyDBConnection.Close();
+            finally
+            {
+                MyDBConnection.Close();
+            }
             return output;
         }
     }

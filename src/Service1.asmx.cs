@@ -55,14 +55,20 @@ namespace testService
             MySqlConnection dbConnection = new CoreLab.MySql.MySqlConnection();
             dbConnection.ConnectionString = connectionString;
             dbConnection.Open(); 
-            MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
-            MySqlDataReader dbReader = dbCommand.ExecuteReader();
-            while (dbReader.Read())
+            try
             {
-                output = ((string)dbReader.GetValue(1));
+                MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
+                MySqlDataReader dbReader = dbCommand.ExecuteReader();
+                while (dbReader.Read())
+                {
+                    output = ((string)dbReader.GetValue(1));
+                }
+                dbReader.Close();
             }
-            dbReader.Close();
-            dbConnection.Close();
+            finally
+            {
+                dbConnection.Close();
+            }
             return output;
         }
 
@@ -87,14 +93,20 @@ namespace testService
             MySqlConnection dbConnection = new CoreLab.MySql.MySqlConnection();
             dbConnection.ConnectionString = connectionString;
             dbConnection.Open(); 
-            MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
-            MySqlDataReader dbReader = dbCommand.ExecuteReader();
-            while (dbReader.Read())
+            try
             {
-                output = ((string)dbReader.GetValue(2));
+                MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
+                MySqlDataReader dbReader = dbCommand.ExecuteReader();
+                while (dbReader.Read())
+                {
+                    output = ((string)dbReader.GetValue(2));
+                }
+                dbReader.Close();
             }
-            dbReader.Close();
-            dbConnection.Close();
+            finally
+            {
+                dbConnection.Close();
+            }
             return output;
         }
 
@@ -119,14 +131,20 @@ namespace testService
             MySqlConnection dbConnection = new CoreLab.MySql.MySqlConnection();
             dbConnection.ConnectionString = connectionString;
             dbConnection.Open(); 
-            MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
-            MySqlDataReader dbReader = dbCommand.ExecuteReader();
-            while (dbReader.Read())
+            try
             {
-                output = Convert.ToString((dbReader.GetValue(3)));
+                MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
+                MySqlDataReader dbReader = dbCommand.ExecuteReader();
+                while (dbReader.Read())
+                {
+                    output = Convert.ToString((dbReader.GetValue(3)));
+                }
+                dbReader.Close();
             }
-            dbReader.Close();
-            dbConnection.Close();
+            finally
+            {
+                dbConnection.Close();
+            }
             return output;
         }
 
@@ -151,14 +169,20 @@ namespace testService
             MySqlConnection dbConnection = new CoreLab.MySql.MySqlConnection();
             dbConnection.ConnectionString = connectionString;
             dbConnection.Open(); 
-            MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
-            MySqlDataReader dbReader = dbCommand.ExecuteReader();
-            while (dbReader.Read())
+            try
             {
-                output = Convert.ToString((dbReader.GetValue(4)));
+                MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
+                MySqlDataReader dbReader = dbCommand.ExecuteReader();
+                while (dbReader.Read())
+                {
+                    output = Convert.ToString((dbReader.GetValue(4)));
+                }
+                dbReader.Close();
             }
-            dbReader.Close();
-            dbConnection.Close();
+            finally
+            {
+                dbConnection.Close();
+            }
             return output;
         }
         
@@ -183,14 +207,20 @@ namespace testService
             MySqlConnection dbConnection = new CoreLab.MySql.MySqlConnection();
             dbConnection.ConnectionString = connectionString;
             dbConnection.Open(); 
-            MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
-            MySqlDataReader dbReader = dbCommand.ExecuteReader();
-            while (dbReader.Read())
+            try
             {
-                output = Convert.ToString(dbReader.GetName(index));
+                MySqlCommand dbCommand = new MySqlCommand(myDBQuery, dbConnection);
+                MySqlDataReader dbReader = dbCommand.ExecuteReader();
+                while (dbReader.Read())
+                {
+                    output = Convert.ToString(dbReader.GetName(index));
+                }
+                dbReader.Close();
             }
-            dbReader.Close();
-            dbConnection.Close();
+            finally
+            {
+                dbConnection.Close();
+            }
             return output;
         }
 
